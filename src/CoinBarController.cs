@@ -228,7 +228,7 @@ public class CoinBarController : MonoBehaviour {
 			value *= 0.5f;
 		}
 			
-		uiMask.localPosition = new Vector3(uiMask.localPosition.x, uiMask.localPosition.y + increaseValue, uiMask.localPosition.z);
+		uiMask.localPosition = new Vector3(uiMask.localPosition.x, uiMask.localPosition.y + increaseValue * value, uiMask.localPosition.z);
 		// Triggers only while the runner is not turning or changing lane; otherwise the mask keeps
 		// rising past full, and a later coin triggers it.
 		if(uiMask.localPosition.y >= _v3PositionOfFullCoinBar.y && !RunningScript.CAN_ROTATE && !RunningScript.MOVE_LEFT && !RunningScript.MOVE_RIGHT)

@@ -154,7 +154,7 @@ public class PlatformScript : MonoBehaviour
 
         // Child 1 and child 2 are the two branch anchors; the prefab's child order must keep them
         // in these slots.
-        SpawnerScript.Spawner.SpawnPlatformsForT(transform.GetChild(1).transform.position, transform.GetChild(2).transform.position, out roadRight, out roadLeft);
+        SpawnerScript.Spawner.SpawnPlatformsForT(transform.GetChild(1).transform.position, transform.GetChild(2).transform.position, out roadLeft, out roadRight);
     }
 
     /// <summary>

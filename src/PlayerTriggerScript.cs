@@ -403,6 +403,7 @@ public class PlayerTriggerScript : MonoBehaviour
             {
                 other.gameObject.SetActive(false);
                 UIController.Instance.AddIdol();
+                AchievementController.Instance.AddIdol();
                 AchievementController.Instance.distanceWithoutPowerUp = 0;
                 AudioControllerScript.Instance.PlayCollectPowerUp();
             }
@@ -661,7 +662,6 @@ public class PlayerTriggerScript : MonoBehaviour
 
         else if (other.tag == "Idol")
         {
-            // Unlike the enter path, this also records the idol in the achievements.
             if (RunningScript.JUMP_STARTED)
             {
                 UIController.Instance.AddIdol();

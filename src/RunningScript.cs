@@ -273,10 +273,9 @@ public class RunningScript : MonoBehaviour {
 							}
 							RunningScript.POSITION_ON_LINE = 1;
 							// If the runner is already low, below y -4.9, the snap sends them into
-							// the water instead of stumbling. PlayerDieFallingRight is called here
-							// for both swipe sides.
+							// the water instead of stumbling.
 							if (transform.position.y < -4.9f) {
-								PlayerDieFallingRight ();
+								PlayerDieFallingLeft ();
 							} else {
 								RunningScript.STUMBLED = true;
 							}

@@ -1383,8 +1383,9 @@ public class UIController : MonoBehaviour
         else if (_iLevelUpgradeOfMagnet == 4)
         {
             distanceToRunWithMagnet = 750;
+            currentBonusToCoinValue = 2;
         }
-        else
+        else if (_iLevelUpgradeOfMagnet == 5)
         {
             distanceToRunWithMagnet = 750;
             currentBonusToCoinValue = 3;
@@ -1443,7 +1444,7 @@ public class UIController : MonoBehaviour
             RunningScript.IMMORTALITY_ACTIVE = true;
             ressurecionBoughtIcon.gameObject.SetActive(true);
             resurrectionCost.gameObject.SetActive(false);
-            ressurectionButton.GetComponentInChildren<tk2dSlicedSprite>().color = new Color(1, 1, 1, 1);
+            ressurectionButton.GetComponentInChildren<tk2dSlicedSprite>().color = new Color(0.8f, 0.8f, 0.8f, 1f);
             ressurectionButton.GetComponent<BoxCollider>().enabled = false;
         }
 
@@ -2147,8 +2148,8 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void AddCoinBronze()
     {
-        // With a magnet, bronze coins are worth currentBonusToCoinValue. That is 0 until the
-        // magnet is upgraded past level 2, then 2 or 3.
+        // With a magnet, bronze coins are worth currentBonusToCoinValue. That is 1 until the
+        // magnet reaches level 3, then 2, and 3 at level 5.
         if (RunningScript.MAGNET_ACTIVE)
         {
             coinsCollected += currentBonusToCoinValue;

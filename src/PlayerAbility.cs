@@ -1,0 +1,8 @@
+public enum PlayerAbility
+{
+	Idol,
+	Magnet,
+	Invulnerability,
+	Immortality,
+	CoinUpgrade
+}

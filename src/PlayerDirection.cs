@@ -1,0 +1,7 @@
+public enum PlayerDirection
+{
+	Forward,
+	Right,
+	Backward,
+	Left
+}

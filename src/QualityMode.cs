@@ -1,0 +1,5 @@
+public enum QualityMode
+{
+	LOW,
+	HIGH
+}
