@@ -97,6 +97,17 @@ public static partial class Scenes
 		ui.coinUpgradeInUI = Add<PowerUpsRotation>(uiGo, "coinUpgradeInUI").gameObject;
 		ui.immortalityInUI = Add<PowerUpsRotation>(uiGo, "immortalityInUI").gameObject;
 		Fill(ui);
+		// The distance bar is hidden between banners (its clip shows it); the new-best banners
+		// wait for it to be hidden.
+		ui.distanceInDistanceBar.gameObject.SetActive(false);
+		// The UI's small effects (in Unity its clips move the alpha values): the tutorial text and
+		// swipe arrow fade, the play button and the daily bonus coin spin.
+		ui.tutorialText.gameObject.AddComponent<TextMeshProAlpha>().alphaValue = 1;
+		ui.tutorialSwipeDirection.gameObject.AddComponent<AlphaSlicedSpriteController>().alpha = 1;
+		Add<PlayButtonRotate>(uiGo, "PlayButton");
+		var dailyCoin = Add<tk2dSprite>(uiGo, "DailyCoin");
+		dailyCoin.gameObject.AddComponent<CoinInDailyRewardRotation>();
+		dailyCoin.gameObject.AddComponent<AlphaSpriteController>().alpha = 1;
 
 		var audioGo = Go("Audio");
 		var audio = audioGo.AddComponent<AudioControllerScript>();
@@ -185,7 +196,6 @@ public static partial class Scenes
 		run.kingKongAnimator = kingKongAnimator;
 		run.kingKongDistancePos = Go("KingKongDistancePos", andyGo, 0, 0, -3).transform;
 		run.timeForRefreshFromStumble = 3;
-		run.minLength = 50;
 		Fill(run);
 		ui.runningScript = run;
 		ui.cameraMovementScript = rig;
@@ -267,7 +277,9 @@ public static partial class Scenes
 			{
 				var entry = Add<AchievementData>(achievements.gameObject, field + i);
 				entry.condition = condition;
-				return Fill(entry);
+				// A trophy not yet won is shown dimmed; SetToComplete makes it full white.
+				Fill(entry).trophy.color = new Color(0.4f, 0.4f, 0.4f, 0.5f);
+				return entry;
 			}).ToArray());
 	}
 }

@@ -177,6 +177,7 @@ public class PlayerTriggerScript : MonoBehaviour
             
 
             RunningScript.CAN_ROTATE = true;
+            RunningScript.POSITION_FOR_ROTATE = other.GetComponentInParent<PlatformScript>().rotationTransform.position;
 
             // While immortal, the turn direction is taken from the parent piece's name; a name
             // with neither word picks a side at random.

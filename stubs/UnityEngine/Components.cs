@@ -34,9 +34,7 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, List<(float, string)>> _events = new Dictionary<string, List<(float, string)>>();
-		public readonly HashSet<string> triggers = new HashSet<string>();
 		readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
-		public float speed = 1;
 
 		/// <summary>Host-facing: an event that the clip started by this trigger fires after some seconds.</summary>
 		public void AddEvent(string trigger, float seconds, string method)
@@ -46,13 +44,11 @@ namespace UnityEngine
 		}
 		public void SetTrigger(string name)
 		{
-			triggers.Add(name);
 			Host.Write($"anim {gameObject.name}: {name}");
 			if (isActiveAndEnabled && _events.TryGetValue(name, out var list)) Host.ScheduleEvents(this, list);
 		}
-		public void ResetTrigger(string name) => triggers.Remove(name);
+		public void ResetTrigger(string name) { }
 		public void SetBool(string name, bool value) => _parameters[name] = value;
-		public bool GetBool(string name) => _parameters.TryGetValue(name, out var v) && (bool)v;
 		public void SetFloat(string name, float value) => _parameters[name] = value;
 		public float GetFloat(string name) => _parameters.TryGetValue(name, out var v) ? (float)v : 0;
 	}
@@ -96,7 +92,7 @@ namespace UnityEngine
 	}
 	public class BoxCollider : Collider
 	{
-		public Vector3 center, size = Vector3.one;
+		public Vector3 center, size = new Vector3(1, 1, 1);
 	}
 	public class CapsuleCollider : Collider
 	{
@@ -109,16 +105,12 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic, useGravity = true;
-		public float mass = 1;
 		public Vector3 velocity;
 		public RigidbodyConstraints constraints;
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) velocity += force / mass; }
+		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) velocity += force; }
 	}
 
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
-	}
+	public class ScriptableObject : Object { }
 
 	public static class Time
 	{
@@ -186,14 +178,12 @@ namespace UnityEngine
 			Values[key] = value;
 			if (_path != null) File.WriteAllLines(_path, _values.Select(p => p.Key + "\t" + p.Value));
 		}
-		public static bool HasKey(string key) => Values.ContainsKey(key);
 		public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
 		public static void SetFloat(string key, float value) => Set(key, value.ToString("R", CultureInfo.InvariantCulture));
 		public static void SetString(string key, string value) => Set(key, value.Replace("\n", " "));
 		public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
 		public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
-		public static void Save() { }
 	}
 
 	/// <summary>Loads a ScriptableObject from Resources/&lt;name&gt;.json beside the program.</summary>

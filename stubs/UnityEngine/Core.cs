@@ -17,7 +17,8 @@ namespace UnityEngine
 
 	public class Object
 	{
-		public string name;
+		string _name;
+		public virtual string name { get => _name; set => _name = value; }
 		public static implicit operator bool(Object o) => o is not null;
 		public override string ToString() => name;
 
@@ -36,7 +37,6 @@ namespace UnityEngine
 		internal readonly List<Component> _components = new List<Component>();
 		internal bool _activeSelf = true;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
@@ -121,7 +121,7 @@ namespace UnityEngine
 		public GameObject gameObject => _gameObject;
 		public Transform transform => _gameObject.transform;
 		public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
-		public new string name { get => _gameObject.name; set => _gameObject.name = value; }
+		public override string name { get => _gameObject.name; set => _gameObject.name = value; }
 		public bool CompareTag(string t) => _gameObject.tag == t;
 		public T GetComponent<T>() where T : class => _gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>(bool includeInactive = false) where T : class => _gameObject.GetComponentInChildren<T>(includeInactive);
@@ -194,7 +194,7 @@ namespace UnityEngine
 		internal readonly List<Transform> _children = new List<Transform>();
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 localScale = Vector3.one;
+		public Vector3 localScale = new Vector3(1, 1, 1);
 
 		public Vector3 position
 		{

@@ -177,7 +177,7 @@ namespace UnityEngine
 		}
 		static GameObject CopyObject(GameObject original, Transform parent, Dictionary<object, object> map, List<Component> copies)
 		{
-			var go = new GameObject(original.name + (parent == null ? "(Clone)" : "")) { tag = original.tag, layer = original.layer, _activeSelf = original._activeSelf };
+			var go = new GameObject(original.name + (parent == null ? "(Clone)" : "")) { tag = original.tag, _activeSelf = original._activeSelf };
 			go._components.Clear();
 			map[original] = go;
 			foreach (var c in original._components)
