@@ -259,14 +259,14 @@ public class RunningScript : MonoBehaviour {
 								dx = 0f;
 								break;
 							}
-							// A lateral offset maps to a world axis according to the heading: +z
-							// when going Forward, -z going Right, +x going Backward and -x going
+							// A lateral offset maps to a world axis according to the heading: +x
+							// when going Forward, -z going Right, -x going Backward and +z going
 							// Left. Update applies the same mapping.
-							if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Forward) {
+							if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Left) {
 								transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z + dx);
 							} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Right) {
 								transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z - dx);
-							} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Backward) {
+							} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Forward) {
 								transform.position = new Vector3 (transform.position.x + dx, transform.position.y, transform.position.z);
 							} else {
 								transform.position = new Vector3 (transform.position.x - dx, transform.position.y, transform.position.z);
@@ -316,11 +316,11 @@ public class RunningScript : MonoBehaviour {
 							dx = 0f;
 							break;
 						}
-						if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Forward) {
+						if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Left) {
 							transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z + dx);
 						} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Right) {
 							transform.position = new Vector3 (transform.position.x, transform.position.y, transform.position.z - dx);
-						} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Backward) {
+						} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Forward) {
 							transform.position = new Vector3 (transform.position.x + dx, transform.position.y, transform.position.z);
 						} else {
 							transform.position = new Vector3 (transform.position.x - dx, transform.position.y, transform.position.z);
@@ -1319,11 +1319,11 @@ public class RunningScript : MonoBehaviour {
 
 		// The runner eases toward the lane centre plus offset f, at 3.5×deltaTime per frame. Only
 		// the sideways axis is changed, and the forward axis is left to FixedUpdate.
-		if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Forward) {
+		if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Left) {
 			transform.position = Vector3.Lerp (transform.position, new Vector3 (transform.position.x, transform.position.y, currentPositionOfMiddle.z + f), Time.deltaTime * 3.5f);
 		} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Right) {
 			transform.position = Vector3.Lerp (transform.position, new Vector3 (transform.position.x, transform.position.y, currentPositionOfMiddle.z - f), Time.deltaTime * 3.5f);
-		} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Backward) {
+		} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Forward) {
 			transform.position = Vector3.Lerp (transform.position, new Vector3 (currentPositionOfMiddle.x + f, transform.position.y, transform.position.z), Time.deltaTime * 3.5f);
 		} else {
 			transform.position = Vector3.Lerp (transform.position, new Vector3 (currentPositionOfMiddle.x - f, transform.position.y, transform.position.z), Time.deltaTime * 3.5f);
