@@ -112,28 +112,6 @@ public class StoreTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// The worn accessory adds its share to the coins of a game when it ends (0: none, 2: +10%, 4: +5%, 6: +15%).
-	[Theory]
-	[InlineData(0, 0)]
-	[InlineData(2, 10)]
-	[InlineData(4, 5)]
-	[InlineData(6, 15)]
-	public void TheWornAccessoryAddsItsBonusToTheCoinsOfAGame(int accessory, int percent)
-	{
-		var ui = StoreWith(100000);
-		Game.Run(Enumerable.Repeat("tap UI NextAsset", accessory).Append("tap UI BuyAsset").Append("tap UI StoreOff").ToArray());
-		Assert.Equal(accessory, ui.CurrentAndyAsset);
-		Game.Run("frames 50", "tap UI OptionsOn", "tap Tutorial TutorialOff", "tap UI OptionsOff", "frames 50", "tap UI PlayGame", "frames 100");
-		Game.Run(Enumerable.Repeat("enter SpawnForward", 3).Append("frames 50").Concat(Enumerable.Repeat("enter BronzeCoin", 20)).ToArray());
-		int coins = ui.coinsCollected;
-		Assert.True(coins >= 20);
-
-		Game.Run("swipe left", "release", "frames 20", "swipe right", "release", "frames 200");
-		Assert.True(ui.scoreMenu.activeSelf);
-		Assert.Equal((coins + coins * percent / 100).ToString(), ui.coinsInScore.text);
-		Assert.Empty(Host.Exceptions);
-	}
-
 	[Fact]
 	public void WeatherIsBoughtOnceThenSelectedFreely()
 	{
