@@ -39,6 +39,7 @@ public class RunTests
 	static void PassAllPieces()
 	{
 		for (int i = 0; i < 10 && (Zone("Despawn") ?? Zone("DespawnLeft")) != null; i++) Game.Run("enter Despawn", "enter DespawnLeft");
+		Assert.Null(Zone("Despawn") ?? Zone("DespawnLeft"));
 	}
 
 	/// <summary>Lays track from the temple while the runner waits at the start, piece after piece,
