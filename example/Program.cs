@@ -93,11 +93,6 @@ public static class Program
 	{
 		GameObject go = GameObject.Find(objectName);
 		if (go == null) { Host.Write($"no live object {objectName}"); return; }
-		if (!go.GetComponents<MonoBehaviour>().Any(mb => mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null))
-		{
-			Host.Write($"SendMessage {method} has no receiver on {objectName}");
-			return;
-		}
 		if (arg == null) go.SendMessage(method);
 		else if (int.TryParse(arg, out int i)) go.SendMessage(method, i);
 		else if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) go.SendMessage(method, f);

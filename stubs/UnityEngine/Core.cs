@@ -95,21 +95,29 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>Calls the method on every behaviour of this object, private ones too.</summary>
+		/// <summary>Calls the method on every behaviour of this object, private ones too; says so,
+		/// as Unity logs it, when none has it.</summary>
 		public void SendMessage(string methodName) => SendMessage(methodName, null, true);
 		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, false);
 		void SendMessage(string methodName, object value, bool noArg)
 		{
+			if (!Send(methodName, value, noArg)) Host.Write($"SendMessage {methodName} has no receiver on {name}");
+		}
+		internal bool Send(string methodName, object value, bool noArg)
+		{
+			bool received = false;
 			foreach (var mb in _components.OfType<MonoBehaviour>().ToList())
 			{
 				MethodInfo m = Host.FindMethod(mb.GetType(), methodName, noArg ? 0 : 1);
 				if (m == null && noArg) m = Host.FindMethod(mb.GetType(), methodName, 1);
 				if (m == null) continue;
+				received = true;
 				Type type = m.GetParameters().Length == 0 ? null : m.GetParameters()[0].ParameterType;
 				object[] args = type == null ? null : new[] { value == null ? Host.DefaultOf(type) : value is IConvertible && type.IsPrimitive ? Convert.ChangeType(value, type) : value };
 				object result = Host.Call(mb, m, args);
 				if (result is IEnumerator routine) mb.StartCoroutine(routine);
 			}
+			return received;
 		}
 
 		public static GameObject Find(string name) => Host.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);

@@ -66,7 +66,7 @@ namespace UnityEngine
 		public static void Quit() { if (HasQuit) return; Broadcast("OnApplicationQuit", null); HasQuit = true; }
 		static void Broadcast(string method, object arg)
 		{
-			foreach (var go in _objects.ToList()) if (go.activeInHierarchy) { if (arg == null) go.SendMessage(method); else go.SendMessage(method, arg); }
+			foreach (var go in _objects.ToList()) if (go.activeInHierarchy) go.Send(method, arg, arg == null);
 		}
 
 		public static void Step(int frames = 1)
@@ -178,19 +178,17 @@ namespace UnityEngine
 		static GameObject CopyObject(GameObject original, Transform parent, Dictionary<object, object> map, List<Component> copies)
 		{
 			var go = new GameObject(original.name + (parent == null ? "(Clone)" : "")) { tag = original.tag, _activeSelf = original._activeSelf };
-			go._components.Clear();
+			Transform from = original.transform, t = go.transform;
+			t.localPosition = from.localPosition; t.localRotation = from.localRotation; t.localScale = from.localScale;
+			t._parent = parent;
+			parent?._children.Add(t);
 			map[original] = go;
-			foreach (var c in original._components)
+			map[from] = t;
+			foreach (var c in original._components.Skip(1))
 			{
 				Component copy = c.ShallowCopy();
 				copy._gameObject = go;
 				if (copy is MonoBehaviour mb) { mb._awoken = mb._started = mb._onEnableCalled = false; }
-				if (copy is Transform t)
-				{
-					typeof(Transform).GetField("_children", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(t, new List<Transform>());
-					t._parent = parent;
-					parent?._children.Add(t);
-				}
 				go._components.Add(copy);
 				map[c] = copy;
 				copies.Add(copy);
@@ -200,7 +198,7 @@ namespace UnityEngine
 		}
 		static void Remap(Component c, Dictionary<object, object> map)
 		{
-			for (Type type = c.GetType(); type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour) && type != typeof(Transform); type = type.BaseType)
+			for (Type type = c.GetType(); type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour); type = type.BaseType)
 				foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					object v = f.GetValue(c);
