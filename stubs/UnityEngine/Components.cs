@@ -186,15 +186,19 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
 	}
 
-	/// <summary>Loads a ScriptableObject from Resources/&lt;name&gt;.json beside the program.</summary>
+	/// <summary>Loads a ScriptableObject from Resources/&lt;name&gt;.json beside the program; like
+	/// Unity, a loaded asset is kept and handed out again.</summary>
 	public static class Resources
 	{
+		static readonly Dictionary<string, Object> _loaded = new Dictionary<string, Object>();
 		public static T Load<T>(string path) where T : Object
 		{
+			if (_loaded.TryGetValue(path, out var kept)) return (T)kept;
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
 			if (!File.Exists(file)) return null;
 			var loaded = JsonSerializer.Deserialize<T>(File.ReadAllText(file), new JsonSerializerOptions { IncludeFields = true });
 			loaded.name = path;
+			_loaded[path] = loaded;
 			return loaded;
 		}
 	}
