@@ -10,6 +10,7 @@ using UnityEngine;
 
 public static class Program
 {
+	const string Options = "options: --prefs FILE --seed N --language English|German|French|Portuguese|Spanish|Italian --gpu NAME";
 	const string Usage = "commands: frames N | tap OBJECT METHOD [ARG] | swipe up|down|left|right | tilt X | release | key escape | mouse X Y | enter|stay|exit TAG | focus on|off | pause on|off | show OBJECT | quit";
 
 	public static void Main(string[] args)
@@ -19,14 +20,15 @@ public static class Program
 		SystemLanguage language = SystemLanguage.English;
 		for (int i = 0; i + 1 < args.Length; i += 2)
 		{
-			switch (args[i])
+			bool ok = args[i] switch
 			{
-				case "--prefs": prefs = args[i + 1]; break;
-				case "--seed": seed = int.Parse(args[i + 1]); break;
-				case "--language": language = Enum.Parse<SystemLanguage>(args[i + 1], true); break;
-				case "--gpu": gpu = args[i + 1]; break;
-				default: Console.WriteLine("options: --prefs FILE --seed N --language English|German|French|Portuguese|Spanish|Italian --gpu NAME"); return;
-			}
+				"--prefs" => (prefs = args[i + 1]) != null,
+				"--seed" => int.TryParse(args[i + 1], out seed),
+				"--language" => Enum.TryParse(args[i + 1], true, out language) && Enum.IsDefined(language),
+				"--gpu" => (gpu = args[i + 1]) != null,
+				_ => false
+			};
+			if (!ok) { Console.WriteLine(Options); return; }
 		}
 		Print(Start(prefs, seed, language, gpu));
 		string line;
@@ -65,7 +67,7 @@ public static class Program
 			{
 				case "frames": Host.Step(int.Parse(w[1])); break;
 				case "tap": Tap(w[1], w[2], w.Length > 3 ? w[3] : null); break;
-				case "swipe": Swipe(w[1]); Host.Step(); break;
+				case "swipe": Swipe(w[1]); Host.MouseUp(0); Host.Step(); break;
 				case "tilt": Input.acceleration = new Vector3(F(w[1]), 0, 0); Host.Step(); break;
 				case "release": Host.MouseUp(0); Host.Step(); break;
 				case "key" when w[1] == "escape": Host.KeyDown(KeyCode.Escape); Host.Step(); break;
@@ -115,6 +117,8 @@ public static class Program
 	static void Touch(string message, string tag)
 	{
 		GameObject runner = Host.Objects.FirstOrDefault(g => g.activeInHierarchy && g.GetComponent<PlayerTriggerScript>() != null);
+		// Unity sends no trigger messages to a disabled collider, as the dead runner's is.
+		if (!runner.GetComponent<Collider>().enabled) { Host.Write("no contact: the runner's collider is disabled"); return; }
 		Collider other = Host.Objects.Where(g => g.activeInHierarchy && g.tag == tag)
 			.Select(g => g.GetComponent<Collider>()).Where(c => c != null && c.enabled)
 			.OrderBy(c => Vector3.Distance(c.transform.position, runner.transform.position)).FirstOrDefault();
@@ -127,7 +131,8 @@ public static class Program
 	{
 		GameObject go = Host.Objects.FirstOrDefault(g => g.name == objectName);
 		if (go == null) return new List<string> { $"no object {objectName}" };
-		var lines = new List<string>();
+		var t = go.transform;
+		var lines = new List<string> { $"position {t.position} local {t.localPosition} rotation {t.eulerAngles}" };
 		foreach (var mb in go.GetComponents<MonoBehaviour>())
 			foreach (var f in mb.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{

@@ -190,9 +190,9 @@ public class PlatformScript : MonoBehaviour
     /// </summary>
     private void OnDisable()
     {
-        // Only coins that are still children are found; coins already collected were detached from
-        // the piece when picked up.
-        CoinRotation[] rotateCoins = GetComponentsInChildren<CoinRotation>();
+        // Only coins that are still children are found, inactive ones included, as the piece is
+        // already inactive here; coins already collected were detached from the piece when picked up.
+        CoinRotation[] rotateCoins = GetComponentsInChildren<CoinRotation>(true);
 
         foreach (var item in rotateCoins)
         {

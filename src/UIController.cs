@@ -686,7 +686,7 @@ public class UIController : MonoBehaviour
         _uiAnimator.ResetTrigger("MenuOut");
 
         coinsInPause.text = coinsCollected.ToString();
-        distanceInPause.text = ((int)(distanceRun * 100)) * 0.01 + " m";
+        distanceInPause.text = (float)(((int)(distanceRun * 100)) * 0.01) + " m";
         // The score is recomputed here so the pause screen shows the current value even if Update
         // skipped its last refresh.
         score = (int)(distanceRun * multiplier) + (coinsCollected * 4 * multiplier);
@@ -879,25 +879,26 @@ public class UIController : MonoBehaviour
         // Accessory bonuses at death. 1 gives +10% score, 2 gives +10% coins, 4 gives +5% both, 5
         // gives +10% both, 6 gives +15% both, and 0 and 3 give nothing. For example, 200 coins
         // with accessory 6 becomes 230.
+        float scoreBonus = 0;
         switch (_iCurrentAndyAsset)
         {
             case 1:
-                score += (int)(score * 0.1f);
+                scoreBonus = 0.1f;
                 break;
             case 2:
                 coinsCollected += (int)(coinsCollected * (0.1f));
                 break;
             case 4:
                 coinsCollected += (int)(coinsCollected * (0.05f));
-                score += (int)(score * 0.05f);
+                scoreBonus = 0.05f;
                 break;
             case 5:
                 coinsCollected += (int)(coinsCollected * 0.1f);
-                score += (int)(score * 0.1f);
+                scoreBonus = 0.1f;
                 break;
             case 6:
                 coinsCollected += (int)(coinsCollected * 0.15f);
-                score += (int)(score * 0.15f);
+                scoreBonus = 0.15f;
                 break;
         }
 
@@ -916,9 +917,10 @@ public class UIController : MonoBehaviour
         StartCoroutine(DelayAfterDeathCoroutine());
         coinsInScore.text = coinsCollected.ToString();
         // Distance to show, max 2 decimal
-        distanceInScore.text = ((int)(distanceRun * 100)) * 0.01 + " m";
-        // Score is recomputed from the bonus-adjusted coin count.
+        distanceInScore.text = (float)(((int)(distanceRun * 100)) * 0.01) + " m";
+        // Score is recomputed from the bonus-adjusted coin count, then the accessory's score bonus is added.
         score = (int)(distanceRun * multiplier) + (coinsCollected * 4 * multiplier);
+        score += (int)(score * scoreBonus);
         scoreInScore.text = score.ToString();
         multiplierInScore.text = multiplier + "x";
         // Run coins move into the bank and the lifetime total. coinsCollected is zeroed so the
@@ -1185,6 +1187,7 @@ public class UIController : MonoBehaviour
         totalCoins += coinsCollected;
         coinsCollected = 0;
         distanceRun = 0;
+        distanceAfterShowDistanceBar = 250;
         score = 0;
         scoreInGame.text = score.ToString();
         coinsInGame.text = coinsCollected.ToString();
@@ -1238,7 +1241,6 @@ public class UIController : MonoBehaviour
         RunningScript.GAME_PAUSED = false;
         _uiAnimator.SetBool("MenuOutInMainMenu", false);
         _uiAnimator.ResetTrigger("MenuIn");
-        AchievementController.Instance.AddPlayedGame();
         AudioControllerScript.Instance.PlayClickButton();
     }
 
@@ -1296,6 +1298,7 @@ public class UIController : MonoBehaviour
         totalCoins += coinsCollected;
         coinsCollected = 0;
         distanceRun = 0;
+        distanceAfterShowDistanceBar = 250;
         score = 0;
         scoreInGame.text = score.ToString();
         coinsInGame.text = coinsCollected.ToString();
@@ -1364,7 +1367,7 @@ public class UIController : MonoBehaviour
         _fLifetimeBestScore = PlayerPrefs.GetFloat("BestScore", 0);
         totalCoins = PlayerPrefs.GetInt("TotalCoins", 0);
         // Invulnerability powerup
-        distanceToRunWithInvulnerability = 250 + _iLevelUpgradeOfInvulnerability * 125;
+        distanceToRunWithInvulnerability = 250 + (_iLevelUpgradeOfInvulnerability > 0 ? _iLevelUpgradeOfInvulnerability - 1 : 0) * 125;
         // Magnet powerup
         distanceToRunWithMagnet = 250;
         if (_iLevelUpgradeOfMagnet == 1)

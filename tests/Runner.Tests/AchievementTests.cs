@@ -126,12 +126,12 @@ public class AchievementTests
 			"frames 300", "enter SpawnForward", "enter SpawnForward", "enter SpawnForward", "frames 50", "enter BronzeCoin", "enter BronzeCoin", "enter BronzeCoin");
 		int coins = ui.coinsCollected;
 		Assert.True(coins > 0);
-		Game.Run("swipe left", "release", "frames 20", "swipe right", "release", "frames 200");
+		Game.Run("swipe left", "frames 20", "swipe right", "frames 200");
 		Assert.True(ui.scoreMenu.activeSelf);
 		string bestScore = ui.scoreInScore.text, bestDistance = ui.distanceInScore.text;
 		float firstDistance = float.Parse(bestDistance.Replace(" m", ""), CultureInfo.InvariantCulture);
 
-		Game.Run("tap UI RunAgain", "frames 100", "swipe left", "release", "frames 20", "swipe right", "release", "frames 200");
+		Game.Run("tap UI RunAgain", "frames 100", "swipe left", "frames 20", "swipe right", "frames 200");
 		Assert.True(ui.scoreMenu.activeSelf);
 		float secondDistance = float.Parse(ui.distanceInScore.text.Replace(" m", ""), CultureInfo.InvariantCulture);
 		Assert.True(secondDistance < firstDistance);
@@ -143,8 +143,7 @@ public class AchievementTests
 		Assert.Equal(bestDistance.Replace(" ", ""), ui.distanceSingleGameInStats.text);
 		Assert.True(Math.Abs(firstDistance + secondDistance - float.Parse(ui.distanceLifetimeInStats.text.TrimEnd('m'), CultureInfo.InvariantCulture)) < 0.05f);
 		Assert.Equal((coins.ToString(), coins.ToString()), (ui.coinsSingleGameInStats.text, ui.coinsLifetimeInStats.text));
-		Assert.Equal(PlayerPrefs.GetInt("NumberOfGames").ToString(), ui.totalGamesInStats.text);
-		Assert.NotEqual("0", ui.totalGamesInStats.text);
+		Assert.Equal(("2", 2), (ui.totalGamesInStats.text, PlayerPrefs.GetInt("NumberOfGames")));
 		Assert.Equal("Your score multiplier is 1x. Complete objectives to raise it.", ui.multiplierInStats.text);
 		Assert.Equal(new[] { "0", "0", "0" }, new[] { ui.abilitiesUsedInStats.text, ui.headstartsUsedInStats.text, ui.ressurectionsUsedInStats.text });
 		Assert.Contains("anim UI: MenuOut", Game.Run("tap UI StatsOff"));

@@ -260,4 +260,19 @@ public class AppTests
 		Assert.Contains(start, line => line.StartsWith($"text textMesh: {gpu}  {quality}   "));
 		Assert.Equal(quality == "LOW" ? RenderingPath.VertexLit : RenderingPath.UsePlayerSettings, Camera.main.renderingPath);
 	}
+
+	// The start: a wrong option prints the options line instead of starting.
+	[Theory]
+	[InlineData("--language", "Japanese")]
+	[InlineData("--seed", "x")]
+	[InlineData("--size", "5")]
+	public void AWrongOptionPrintsTheOptionsLine(string option, string value)
+	{
+		var output = new System.IO.StringWriter();
+		var console = System.Console.Out;
+		System.Console.SetOut(output);
+		try { Program.Main(new[] { option, value }); }
+		finally { System.Console.SetOut(console); }
+		Assert.StartsWith("options: --prefs FILE --seed N", output.ToString());
+	}
 }

@@ -165,9 +165,11 @@ public class CoinsAndPowerUpsTests
 	{
 		Play();
 		UI.coinsCollected = 7;
+		UI.distanceRun = 71.21f;
 		Game.Run("tap UI PauseMenuIn");
 		Assert.True(UI.pauseMenu.activeSelf);
 		Assert.Equal("7", UI.coinsInPause.text);
+		Assert.Equal("71.21 m", UI.distanceInPause.text);
 		Assert.Equal(((int)(UI.distanceRun * UI.multiplier) + 7 * 4 * UI.multiplier).ToString(), UI.scoreInPause.text);
 		float held = UI.distanceRun;
 		Game.Run("frames 100");
@@ -324,20 +326,21 @@ public class CoinsAndPowerUpsTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	/// <summary>Coins only: the score bonuses are overwritten (see the game-fault notes).</summary>
 	[Theory]
-	[InlineData(0, 200)]
-	[InlineData(1, 200)]
-	[InlineData(2, 220)]
-	[InlineData(3, 200)]
-	[InlineData(4, 210)]
-	[InlineData(5, 220)]
-	[InlineData(6, 230)]
-	public void AccessoriesAddTheirCoinBonusAtDeath(int accessory, int coins)
+	[InlineData(0, 200, 0f)]
+	[InlineData(1, 200, 0.1f)]
+	[InlineData(2, 220, 0f)]
+	[InlineData(3, 200, 0f)]
+	[InlineData(4, 210, 0.05f)]
+	[InlineData(5, 220, 0.1f)]
+	[InlineData(6, 230, 0.15f)]
+	public void AccessoriesAddTheirCoinAndScoreBonusAtDeath(int accessory, int coins, float scoreBonus)
 	{
 		Play("AndyAsset=" + accessory);
 		UI.coinsCollected = 200;
 		MissAJump();
+		int score = (int)(UI.distanceRun * UI.multiplier) + coins * 4 * UI.multiplier;
+		Assert.Equal((score + (int)(score * scoreBonus)).ToString(), UI.scoreInScore.text);
 		Assert.Equal(coins.ToString(), UI.coinsInScore.text);
 		Assert.Equal(coins, PlayerPrefs.GetInt("TotalCoins"));
 	}

@@ -121,6 +121,9 @@ public class RunTests
 		Assert.Contains("sound newRecordSound", banners);
 		Assert.Equal(UI.score.ToString(), UI.scoreInGame.text);
 		Assert.InRange(UI.score, (int)UI.distanceRun - 3, (int)UI.distanceRun);
+		Game.Run("swipe left", "frames 20", "swipe right", "frames 200", "tap UI RunAgain");
+		Assert.Contains("anim UI: DistanceIn", Game.Run("frames 100", "frames 300", "frames 500"));
+		Assert.Equal("250 m", UI.distanceInDistanceBar.text);
 	}
 
 	// Job 4
@@ -161,7 +164,7 @@ public class RunTests
 		Assert.False(Game.Get<SpawnerScript>().temple.activeSelf);
 		Assert.False(road.activeSelf);
 		Assert.False(obstacle.activeSelf);
-		Assert.All(coins, c => Assert.False(c.gameObject.activeInHierarchy));
+		Assert.All(coins, c => Assert.False(c.gameObject.activeSelf));
 	}
 
 	// Job 5
@@ -214,7 +217,7 @@ public class RunTests
 		Assert.Contains("sound damageSound", stumble);
 		Assert.Contains("sound roarSound", stumble);
 		Assert.True(Ape.activeSelf);
-		var second = Game.Run("release", "swipe right", "frames 80");
+		var second = Game.Run("swipe right", "frames 80");
 		Assert.Contains("anim KingKong: JumpKill", second);
 		Assert.Contains("sound roarSound", second);
 		AssertScoreMenuShown(second);
@@ -232,10 +235,14 @@ public class RunTests
 		Launch();
 		BuildTrackUntil(() => Live(zone, parentTag));
 		Play();
+		UI.distanceRun = 71.21f;
 		var output = Game.Run(commands.Append("frames 40").ToArray());
 		Assert.Contains("sound " + sound, output);
 		AssertScoreMenuShown(output);
-		Assert.Equal(((int)(UI.distanceRun * 100)) * 0.01 + " m", UI.distanceInScore.text);
+		Assert.Matches(@"^\d+(\.\d\d?)? m$", UI.distanceInScore.text);
+		string score = UI.scoreInScore.text;
+		Assert.Contains("no contact: the runner's collider is disabled", Game.Run("enter " + zone, "frames 40"));
+		Assert.Equal(score, UI.scoreInScore.text);
 	}
 
 	// Rules

@@ -235,18 +235,18 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void MagnetLevelsLengthenItAndRaiseTheCoinValueTheSameAfterARestart()
+	public void MagnetAndInvulnerabilityLevelsLengthenThemTheSameAfterARestart()
 	{
 		string prefs = Game.NewPrefs();
-		var ui = StoreWith(16250, prefs);
-		var expected = new[] { (250f, 1), (500f, 1), (500f, 2), (750f, 2), (750f, 3) };
+		var ui = StoreWith(32500, prefs);
+		var expected = new[] { (250f, 1, 250f), (500f, 1, 375f), (500f, 2, 500f), (750f, 2, 625f), (750f, 3, 750f) };
 		for (int level = 0; level < 5; level++)
 		{
-			Game.Run("tap UI UpgradeMagnet");
-			Assert.Equal(expected[level], (ui.distanceToRunWithMagnet, ui.currentBonusToCoinValue));
+			Game.Run("tap UI UpgradeMagnet", "tap UI UpgradeInvulnerability");
+			Assert.Equal(expected[level], (ui.distanceToRunWithMagnet, ui.currentBonusToCoinValue, ui.distanceToRunWithInvulnerability));
 			Game.Run("quit");
 			ui = StoreWith(ui.totalCoins, prefs);
-			Assert.Equal(expected[level], (ui.distanceToRunWithMagnet, ui.currentBonusToCoinValue));
+			Assert.Equal(expected[level], (ui.distanceToRunWithMagnet, ui.currentBonusToCoinValue, ui.distanceToRunWithInvulnerability));
 		}
 		Assert.Empty(Host.Exceptions);
 	}
