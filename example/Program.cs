@@ -113,15 +113,20 @@ public static class Program
 		LeanTouch.Swipe(delta);
 	}
 
+	static GameObject Runner => Host.Objects.FirstOrDefault(g => g.activeInHierarchy && g.GetComponent<PlayerTriggerScript>() != null);
+
+	/// <summary>The collider `enter TAG` touches: the live one with that tag nearest the runner.</summary>
+	public static Collider NearestZone(string tag) => Host.Objects.Where(g => g.activeInHierarchy && g.tag == tag)
+		.Select(g => g.GetComponent<Collider>()).Where(c => c != null && c.enabled)
+		.OrderBy(c => Vector3.Distance(c.transform.position, Runner.transform.position)).FirstOrDefault();
+
 	/// <summary>The runner touches the nearest live collider with that tag.</summary>
 	static void Touch(string message, string tag)
 	{
-		GameObject runner = Host.Objects.FirstOrDefault(g => g.activeInHierarchy && g.GetComponent<PlayerTriggerScript>() != null);
+		GameObject runner = Runner;
 		// Unity sends no trigger messages to a disabled collider, as the dead runner's is.
 		if (!runner.GetComponent<Collider>().enabled) { Host.Write("no contact: the runner's collider is disabled"); return; }
-		Collider other = Host.Objects.Where(g => g.activeInHierarchy && g.tag == tag)
-			.Select(g => g.GetComponent<Collider>()).Where(c => c != null && c.enabled)
-			.OrderBy(c => Vector3.Distance(c.transform.position, runner.transform.position)).FirstOrDefault();
+		Collider other = NearestZone(tag);
 		if (other == null) { Host.Write($"no live collider tagged {tag}"); return; }
 		runner.SendMessage(message, other);
 		Host.Step();

@@ -139,7 +139,7 @@ namespace UnityEngine
 			foreach (var t in Tree(root.transform))
 				foreach (var mb in t.gameObject._components.OfType<MonoBehaviour>().ToList())
 				{
-					if (mb._onEnableCalled) { mb._onEnableCalled = false; Invoke(mb, "OnDisable"); }
+					Disable(mb);
 					foreach (var c in Coroutines) if (c.owner == mb) c.done = true;
 				}
 		}
@@ -151,7 +151,11 @@ namespace UnityEngine
 		internal static void EnabledChanged(MonoBehaviour mb)
 		{
 			if (mb.enabled) WakeBehaviour(mb);
-			else if (mb._onEnableCalled) { mb._onEnableCalled = false; Invoke(mb, "OnDisable"); }
+			else Disable(mb);
+		}
+		static void Disable(MonoBehaviour mb)
+		{
+			if (mb._onEnableCalled) { mb._onEnableCalled = false; Invoke(mb, "OnDisable"); }
 		}
 		static IEnumerable<Transform> Tree(Transform t)
 		{

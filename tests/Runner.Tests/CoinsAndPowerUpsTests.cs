@@ -24,7 +24,7 @@ public class CoinsAndPowerUpsTests
 		return Game.Run("frames 100", "tap UI PlayGame", "frames 100");
 	}
 
-	static bool Live(string tag) => Host.Objects.Any(g => g.activeInHierarchy && g.tag == tag && g.GetComponent<Collider>() is Collider c && c.enabled);
+	static bool Live(string tag) => Program.NearestZone(tag) != null;
 
 	/// <summary>Lays track ahead, piece by piece as the runner would, until something tagged so is on it.</summary>
 	static void LayTrackUntil(string tag)

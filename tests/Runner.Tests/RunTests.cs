@@ -29,9 +29,7 @@ public class RunTests
 	static List<string> Play() => Game.Run("tap UI PlayGame", "frames 80");
 
 	/// <summary>The zone "enter TAG" touches: the nearest live one.</summary>
-	static GameObject Zone(string tag) => Host.Objects
-		.Where(g => g.activeInHierarchy && g.tag == tag && g.GetComponent<Collider>() is Collider c && c.enabled)
-		.OrderBy(g => Vector3.Distance(g.transform.position, Runner.transform.position)).FirstOrDefault();
+	static GameObject Zone(string tag) => Program.NearestZone(tag)?.gameObject;
 
 	static bool Live(string tag, string parentTag = null) => Zone(tag) is GameObject z && (parentTag == null || z.transform.parent.tag == parentTag);
 
