@@ -65,7 +65,6 @@ public static partial class Scenes
 		ui.notificationSender = uiGo.AddComponent<NotificationSender>();
 		var uiCamera = Add<Camera>(uiGo, "UICamera");
 		ui.multiplier = 1;
-		ui.currentBonusToCoinValue = 1;
 		ui.andyMaterial = andyMaterial;
 		ui.andyTextures = Enumerable.Range(0, 5).Select(i => new Texture("andySkin" + i)).ToArray();
 		ui.optionsMenu = Go("optionsMenu", uiGo);

@@ -564,6 +564,11 @@ public class PlayerTriggerScript : MonoBehaviour
             }
         }
 
+        else if (other.tag == "RockBoundary")
+        {
+            _bIsInFallingPosition = false;
+        }
+
         else if (other.tag == "FallingSideHole")
         {
             _bIsInFallingPositionLeft = false;

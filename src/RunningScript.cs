@@ -407,8 +407,6 @@ public class RunningScript : MonoBehaviour {
 		RunningScript.INVULNERABILITY_PLAYER_ABILITY_ON = false;
 		RunningScript.IMMORTALITY_PLAYER_ABILITY_ON = false;
 		RunningScript.DISTANCE_MAGNET = _fDistanceWithMagnetStarter;
-		// _fDistanceBoostStarter is read here before it is set to 0 below, so the next reset
-		// restores 0 as the invulnerability budget.
 		RunningScript.DISTANCE_INVULNERABILITY = _fDistanceBoostStarter;
 		AchievementController.Instance.distanceWithoutAnyCoin = 0f;
 		AchievementController.Instance.distanceWithoutPowerUp = 0f;
@@ -444,7 +442,6 @@ public class RunningScript : MonoBehaviour {
 
 		_bCanSwipe = true;
 
-		_fDistanceBoostStarter = 0f;
 		_bMagnetParticlesOn = false;
 		_bInvulnerabilityParticlesOn = true;
 		kingKong.transform.position = kingKongDistancePos.transform.position;
@@ -1643,7 +1640,7 @@ public class RunningScript : MonoBehaviour {
 			}
 
 			// Jump-to-ground eases y toward -4.7 at 1×deltaTime. It finishes once y is above -4.8.
-			// Coming down from rock uses half that rate.
+			// Coming down from rock uses half that rate and finishes once y is below -4.6.
 			if (RunningScript.JUMP_ON_SIMPLE) {
 				transform.localPosition = Vector3.Lerp(transform.localPosition, new Vector3(transform.localPosition.x, -4.7f, transform.localPosition.z), Time.deltaTime);
 				currentPositionOfMiddle = NEW_POSITION_OF_MIDDLE;
@@ -1657,15 +1654,15 @@ public class RunningScript : MonoBehaviour {
 			if (RunningScript.POSITION_JUMP_ON_SIMPLE_FROM_ROCK) {
 				transform.localPosition = Vector3.Lerp(transform.localPosition, new Vector3(transform.localPosition.x, -4.7f, transform.localPosition.z), Time.deltaTime/2f);
 				currentPositionOfMiddle = NEW_POSITION_OF_MIDDLE;
-				if (-transform.localPosition.y - 4.7f < 0.1f) {
+				if (transform.localPosition.y + 4.7f < 0.1f) {
 					RunningScript.POSITION_JUMP_ON_SIMPLE_FROM_ROCK = false;
 					transform.localPosition = new Vector3(transform.localPosition.x, -4.7f, transform.localPosition.z);
 				}
 			}
 
-			// Landing on wood eases y toward -5.09 and snaps once y is below -4.99. The test is
-			// signed the other way from the rock and ground cases because this target lies below
-			// the others.
+			// Landing on wood eases y toward -5.09 and snaps once y is below -4.99. As in the
+			// descent from rock, the test is signed the other way from the climbs because the
+			// runner comes down to this target.
 			if (RunningScript.POSITION_JUMP_ON_WOODEN) {
 				transform.localPosition = Vector3.Lerp(transform.localPosition, new Vector3(transform.localPosition.x, -5.09f, transform.localPosition.z), Time.deltaTime * 5f);
 				currentPositionOfMiddle = NEW_POSITION_OF_MIDDLE;

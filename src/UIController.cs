@@ -78,7 +78,7 @@ public class UIController : MonoBehaviour
     public float distanceRun;
     public int score;
     public int multiplier;
-    public int currentBonusToCoinValue;
+    public int currentBonusToCoinValue = 1;
 
     [Header("Collected coins, distance run lifetime")]
     public int coinsCollectedLifetime;

@@ -122,6 +122,7 @@ public class RunTests
 		Game.Run("swipe left", "frames 20", "swipe right", "frames 200", "tap UI RunAgain");
 		Assert.Contains("anim UI: DistanceIn", Game.Run("frames 100", "frames 300", "frames 500"));
 		Assert.Equal("250 m", UI.distanceInDistanceBar.text);
+		Assert.Equal(250f, RunningScript.DISTANCE_INVULNERABILITY);
 	}
 
 	// Job 4
@@ -295,6 +296,36 @@ public class RunTests
 		Game.Run(commands.Append("frames 40").ToArray());
 		Assert.False(Runner.IsPlayerDead());
 		Assert.False(UI.scoreMenu.activeSelf);
+	}
+
+	[Fact]
+	public void ARockBoundaryLeftMidJumpSparesTheOuterLaneButKillsThereOnTheGround()
+	{
+		Launch();
+		BuildTrackUntil(() => Live("RockBoundary"));
+		Play();
+		Game.Run("tilt -0.2", "swipe up", "frames 10", "enter RockBoundary", "exit RockBoundary", "frames 60");
+		Assert.Equal(1, RunningScript.POSITION_ON_LINE);
+		Assert.False(Runner.IsPlayerDead());
+		var output = Game.Run("enter RockBoundary", "frames 40");
+		Assert.Contains("sound vodaSplashSound", output);
+		AssertScoreMenuShown(output);
+	}
+
+	[Fact]
+	public void FromRockHeightTheRunnerEasesDownToTheGround()
+	{
+		Launch();
+		BuildTrackUntil(() => Live("JumpOnRocks"));
+		Play();
+		Game.Run("enter JumpOnRocks", "swipe up", "frames 6", "exit JumpOnRocks", "frames 100");
+		Assert.Equal(-3.8f, Runner.transform.localPosition.y, 3);
+		for (int i = 0; i < 80 && !Live("JumpOnSimple"); i++) Game.Run("enter Despawn", "enter SpawnForward", "frames 6");
+		Game.Run("enter JumpOnSimple", "exit JumpOnSimple", "frames 20");
+		Assert.InRange(Runner.transform.localPosition.y, -4.6f, -3.85f);
+		Game.Run("frames 300");
+		Assert.Equal(-4.7f, Runner.transform.localPosition.y, 3);
+		Assert.False(Runner.IsPlayerDead());
 	}
 
 	[Theory]
