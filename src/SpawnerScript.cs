@@ -1095,10 +1095,10 @@ public class SpawnerScript : MonoBehaviour
             // This holds the candidate part codes: 0..n index into the specials array for the set,
             // and 6 means plain road.
             List<int> cas = new List<int>();
-        // Once more than minMapPartsInSet parts have been spawned, the set change takes two calls.
+        // Once the set's random length of parts is passed, the set change takes two calls.
         // The first returns a plain road of the current set, and the next returns the starter of
         // the new set.
-        if (_iNumberOfMapPartsInCurrentSet > minMapPartsInSet || _bChangeSet){
+        if (_iNumberOfMapPartsInCurrentSet > _iCurrentMapPartsInSet || _bChangeSet){
             if (!_bChangeSet){
             #region Change set but not spawn starter - only spawn map part for next starter
 
@@ -1904,8 +1904,8 @@ public class SpawnerScript : MonoBehaviour
         PlatformScript platformScript = currentSpawnPlatform.GetComponent<PlatformScript>();
 
         if (go != null){
-            // Jump and stumble obstacles copy their two child points into boundaries 0 and 1,
-            // which SpawnCoins reads to arc coins over them.
+            // Jump and stumble obstacles, and flames half the time, copy their two child points
+            // into boundaries 0 and 1, which SpawnCoins reads to arc coins over them.
             if (go.tag == "TreeJump" || go.tag == "Stumble"){
             platformScript.obstacleBoundaries[0].gameObject.SetActive(true);
             platformScript.obstacleBoundaries[1].gameObject.SetActive(true);
@@ -1914,8 +1914,8 @@ public class SpawnerScript : MonoBehaviour
             platformScript.obstacleBoundaries[1].position = go.transform.GetChild(1).position;
             }
             else if(go.tag == "Flames" && UnityEngine.Random.value >= 0.5f){
-                platformScript.obstacleBoundaries[2].gameObject.SetActive(true);
-                platformScript.obstacleBoundaries[3].gameObject.SetActive(true);
+                platformScript.obstacleBoundaries[0].gameObject.SetActive(true);
+                platformScript.obstacleBoundaries[1].gameObject.SetActive(true);
 
                 platformScript.obstacleBoundaries[0].position = go.transform.GetChild(0).position;
                 platformScript.obstacleBoundaries[1].position = go.transform.GetChild(1).position;

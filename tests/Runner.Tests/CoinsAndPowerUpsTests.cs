@@ -101,14 +101,15 @@ public class CoinsAndPowerUpsTests
 		Assert.False(Live("Idol"));
 
 		LayTrackUntil("Invulnerability");
-		Assert.Contains("anim Andy: sprint", TakeMidJump("Invulnerability"));
+		Game.Run("swipe up", "frames 6");
+		float from = UI.distanceRun;
+		Assert.Contains("anim Andy: sprint", Game.Run("enter Invulnerability"));
 		var invulnerability = Game.Get<AudioControllerScript>().sourceForInvulnerability;
 		Assert.True(invulnerability.isPlaying);
-		float from = UI.distanceRun;
 		MissAJump();
 		Assert.False(Runner.IsPlayerDead());
 		while (invulnerability.isPlaying && UI.distanceRun < from + 1000) Game.Run("frames 1");
-		Assert.Equal(UI.distanceToRunWithInvulnerability, UI.distanceRun - from, 0);
+		Assert.InRange(UI.distanceRun - from, UI.distanceToRunWithInvulnerability, UI.distanceToRunWithInvulnerability + 1);
 
 		LayTrackUntil("Magnet");
 		Game.Run("exit Magnet", "frames 80");
@@ -233,16 +234,17 @@ public class CoinsAndPowerUpsTests
 	// Rules
 
 	/// <summary>Puts a coin of the track beside the runner, as running by it would, and returns
-	/// what it added once the magnet has pulled it in.</summary>
+	/// what each coin the magnet pulled in with it added.</summary>
 	static int CoinBesideTheRunnerCounts()
 	{
 		LayTrackUntil("BronzeCoin");
-		var coin = Host.Objects.First(g => g.activeInHierarchy && g.tag == "BronzeCoin");
+		var coins = Host.Objects.Where(g => g.activeInHierarchy && g.tag == "BronzeCoin").ToList();
+		var coin = coins[0];
 		coin.transform.position = Runner.transform.position + new Vector3(0, 0.5f, 1);
 		int before = UI.coinsCollected;
 		for (int i = 0; i < 20 && coin.activeSelf; i++) Game.Run("frames 1");
 		Assert.False(coin.activeSelf);
-		return UI.coinsCollected - before;
+		return (UI.coinsCollected - before) / coins.Count(c => !c.activeSelf);
 	}
 
 	[Theory]

@@ -132,7 +132,7 @@ public class RunTests
 		Launch();
 		var spawner = Game.Get<SpawnerScript>();
 		var seen = new HashSet<string>();
-		for (int i = 0; i < 60; i++)
+		for (int i = 0; i < 64; i++)
 		{
 			PassAllPieces();
 			Game.Run("enter SpawnForward", "frames 12");
