@@ -26,19 +26,12 @@ public class CoinsAndPowerUpsTests
 
 	static bool Live(string tag) => Program.NearestZone(tag) != null;
 
-	/// <summary>Lays track ahead, piece by piece as the runner would, until something tagged so is on it.</summary>
-	static void LayTrackUntil(string tag)
-	{
-		for (int i = 0; i < 80 && !Live(tag); i++) Game.Run("enter Despawn", "enter SpawnForward", "frames 6");
-		Assert.True(Live(tag), "no " + tag + " on the track");
-	}
-
 	/// <summary>Takes the coins one by one (51 bronze fill the bar) and lets them fly in.</summary>
 	static void TakeBronzeCoins(int count)
 	{
 		for (int i = 0; i < count; i++)
 		{
-			LayTrackUntil("BronzeCoin");
+			Game.LayTrackUntil("BronzeCoin");
 			Game.Run("enter BronzeCoin");
 		}
 		Game.Run("frames 120");
@@ -50,7 +43,7 @@ public class CoinsAndPowerUpsTests
 	/// <summary>Misses a jump: through a jump zone on the ground.</summary>
 	static List<string> MissAJump()
 	{
-		LayTrackUntil("Jump");
+		Game.LayTrackUntil("Jump");
 		return Game.Run("enter Jump", "exit Jump");
 	}
 
@@ -59,10 +52,10 @@ public class CoinsAndPowerUpsTests
 	public void CoinsCountOneTwoThreeFlyIntoTheBarAndTurnSilverAndGoldPastTheUpgradeDistance()
 	{
 		Play("CoinsUpgrade=5");
-		LayTrackUntil("BronzeCoin");
+		Game.LayTrackUntil("BronzeCoin");
 		Assert.False(Live("SilverCoin") || Live("GoldCoin"));
 		while (UI.distanceRun <= 2000) Game.Run("frames 100");
-		LayTrackUntil("GoldCoin");
+		Game.LayTrackUntil("GoldCoin");
 		Assert.Contains("text coinsInGame: 1", Game.Run("enter BronzeCoin"));
 		Assert.Contains("text coinsInGame: 3", Game.Run("enter SilverCoin"));
 		var output = Game.Run("enter GoldCoin");
@@ -94,13 +87,13 @@ public class CoinsAndPowerUpsTests
 	public void PowerUpsAreTakenInTheAirRunOutByDistanceAndMissedOnesCount()
 	{
 		Play("MagnetUpgrade=1", "InvulnerabilityUpgrade=1");
-		LayTrackUntil("Idol");
+		Game.LayTrackUntil("Idol");
 		Game.Run("enter Idol", "frames 40");
 		Assert.True(Live("Idol"));
 		Assert.Contains("text coinsInGame: 50", TakeMidJump("Idol"));
 		Assert.False(Live("Idol"));
 
-		LayTrackUntil("Invulnerability");
+		Game.LayTrackUntil("Invulnerability");
 		Game.Run("swipe up", "frames 6");
 		float from = UI.distanceRun;
 		Assert.Contains("anim Andy: sprint", Game.Run("enter Invulnerability"));
@@ -111,7 +104,7 @@ public class CoinsAndPowerUpsTests
 		while (invulnerability.isPlaying && UI.distanceRun < from + 1000) Game.Run("frames 1");
 		Assert.InRange(UI.distanceRun - from, UI.distanceToRunWithInvulnerability, UI.distanceToRunWithInvulnerability + 1);
 
-		LayTrackUntil("Magnet");
+		Game.LayTrackUntil("Magnet");
 		Game.Run("exit Magnet", "frames 80");
 		Assert.False(Live("Magnet"));
 		Assert.Equal(1, Achievements.numberOfMissedPowerUp);
@@ -198,7 +191,7 @@ public class CoinsAndPowerUpsTests
 	{
 		Play();
 		Game.Run("frames 300");
-		LayTrackUntil("BronzeCoin");
+		Game.LayTrackUntil("BronzeCoin");
 		Game.Run("enter BronzeCoin", "enter BronzeCoin");
 		MissAJump();
 		Game.Run("frames 60");
@@ -237,7 +230,7 @@ public class CoinsAndPowerUpsTests
 	/// what each coin the magnet pulled in with it added.</summary>
 	static int CoinBesideTheRunnerCounts()
 	{
-		LayTrackUntil("BronzeCoin");
+		Game.LayTrackUntil("BronzeCoin");
 		var coins = Host.Objects.Where(g => g.activeInHierarchy && g.tag == "BronzeCoin").ToList();
 		var coin = coins[0];
 		coin.transform.position = Runner.transform.position + new Vector3(0, 0.5f, 1);
@@ -256,7 +249,7 @@ public class CoinsAndPowerUpsTests
 	public void ATakenMagnetLastsAndCountsCoinsByItsSavedUpgradeLevel(int level, float metres, int coinValue)
 	{
 		Play("MagnetUpgrade=" + level);
-		LayTrackUntil("Magnet");
+		Game.LayTrackUntil("Magnet");
 		TakeMidJump("Magnet");
 		float from = UI.distanceRun;
 		var magnet = Game.Get<AudioControllerScript>().sourceForMagnet;
@@ -351,7 +344,7 @@ public class CoinsAndPowerUpsTests
 	public void AnIdolTakenOnEnteringCountsTowardTheIdolsAchievement()
 	{
 		Play();
-		LayTrackUntil("Idol");
+		Game.LayTrackUntil("Idol");
 		Achievements.collectedIdolsInGame = 14; // as if 14 were taken before in this run
 		var output = TakeMidJump("Idol");
 		Assert.True(Achievements.idolsInOneGame[0].isCompleted);

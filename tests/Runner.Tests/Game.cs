@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Xunit;
 
 /// <summary>Starts the game as the example does, each time as a fresh app start, and drives it
 /// with the example's own typed commands.</summary>
@@ -26,6 +27,13 @@ static class Game
 
 	/// <summary>Runs the typed commands and returns all the output lines.</summary>
 	public static List<string> Run(params string[] commands) => commands.SelectMany(Program.Run).ToList();
+
+	/// <summary>Lays track ahead, piece by piece as the runner would, until something tagged so is on it.</summary>
+	public static void LayTrackUntil(string tag)
+	{
+		for (int i = 0; i < 80 && Program.NearestZone(tag) == null; i++) Run("enter Despawn", "enter SpawnForward", "frames 6");
+		Assert.True(Program.NearestZone(tag) != null, "no " + tag + " on the track");
+	}
 
 	public static T Get<T>() where T : class => Host.Objects.Select(g => g.GetComponent<T>()).FirstOrDefault(c => c != null);
 }

@@ -320,7 +320,7 @@ public class RunTests
 		Play();
 		Game.Run("enter JumpOnRocks", "swipe up", "frames 6", "exit JumpOnRocks", "frames 100");
 		Assert.Equal(-3.8f, Runner.transform.localPosition.y, 3);
-		for (int i = 0; i < 80 && !Live("JumpOnSimple"); i++) Game.Run("enter Despawn", "enter SpawnForward", "frames 6");
+		Game.LayTrackUntil("JumpOnSimple");
 		Game.Run("enter JumpOnSimple", "exit JumpOnSimple", "frames 20");
 		Assert.InRange(Runner.transform.localPosition.y, -4.6f, -3.85f);
 		Game.Run("frames 300");
