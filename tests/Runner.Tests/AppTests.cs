@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 24-31: informations and quit, daily bonus, tutorial, saved progress, languages,
+/// <summary>Informations and quit, daily bonus, tutorial, saved progress, languages,
 /// graphics quality, camera, UI effects; then the rules they rest on.</summary>
 public class AppTests
 {

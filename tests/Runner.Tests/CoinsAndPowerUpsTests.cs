@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 9-15: coins, the coin bar and its abilities, power-ups, revive, headstart, pause,
+/// <summary>Coins, the coin bar and its abilities, power-ups, revive, headstart, pause,
 /// score menu; then the rules they rest on.</summary>
 public class CoinsAndPowerUpsTests
 {

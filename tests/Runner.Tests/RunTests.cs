@@ -1,5 +1,5 @@
-// Jobs 1-8 (start, play, run, track, jump/slide, turns, lanes and the ape, deaths) and the rules
-// they rest on. The scene has no physics: the runner meets a zone only when a test types
+// Start, play, run, track, jump/slide, turns, lanes and the ape, deaths, and the rules they rest
+// on. The scene has no physics: the runner meets a zone only when a test types
 // "enter TAG" / "exit TAG", and the track ahead grows on "enter SpawnForward".
 using System;
 using System.Collections.Generic;
@@ -60,7 +60,6 @@ public class RunTests
 		Assert.Equal(UI.score.ToString(), UI.scoreInScore.text);
 	}
 
-	// Job 1
 	[Fact]
 	public void FirstStartLoadsTheRunnerSceneWithMenuMusicAndTheTutorialOn()
 	{
@@ -88,7 +87,6 @@ public class RunTests
 		Assert.Equal(0.3f, Game.Get<AudioControllerScript>().mainMusicsource.volume);
 	}
 
-	// Job 2
 	[Fact]
 	public void PlayMovesTheCameraInThenTheRunnerRunsWithTheApeBehind()
 	{
@@ -106,7 +104,6 @@ public class RunTests
 		Assert.Empty(Host.Exceptions);
 	}
 
-	// Job 3
 	[Fact]
 	public void RunningCountsDistanceAndScoreWithDistanceAndNewBestBanners()
 	{
@@ -125,7 +122,6 @@ public class RunTests
 		Assert.Equal(250f, RunningScript.DISTANCE_INVULNERABILITY);
 	}
 
-	// Job 4
 	[Fact]
 	public void TrackSpawnsPiecesOfThreeSetsAheadWithObstaclesCoinsDecorAndPowerUps()
 	{
@@ -166,7 +162,6 @@ public class RunTests
 		Assert.All(coins, c => Assert.False(c.gameObject.activeSelf));
 	}
 
-	// Job 5
 	[Theory]
 	[InlineData("Jump", "up", "jump", "jumpSound")]
 	[InlineData("Slide", "down", "slide", "slideSound")]
@@ -184,7 +179,7 @@ public class RunTests
 		AssertScoreMenuShown(missed);
 	}
 
-	// Job 6 (the branch kept at a T junction: TJunctionBranchTakenIsKeptAndTheOtherHidden below)
+	// The branch kept at a T junction: TJunctionBranchTakenIsKeptAndTheOtherHidden below.
 	[Theory]
 	[InlineData("right", PlayerDirection.Right, 90f)]
 	[InlineData("left", PlayerDirection.Left, 270f)]
@@ -199,7 +194,6 @@ public class RunTests
 		Assert.DoesNotContain("anim Andy: stumble", output);
 	}
 
-	// Job 7
 	[Fact]
 	public void TiltPicksTheLaneAndASideSwipeStumblesWithTheApeBehindThenASecondOneKills()
 	{
@@ -222,7 +216,6 @@ public class RunTests
 		AssertScoreMenuShown(second);
 	}
 
-	// Job 8
 	[Theory]
 	[InlineData("Explosion", null, "explosionSound", "enter Explosion")]
 	[InlineData("JumpOrSlide", "Flames", "burnSound", "enter JumpOrSlide", "exit JumpOrSlide")]
