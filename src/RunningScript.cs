@@ -58,7 +58,7 @@ public class RunningScript : MonoBehaviour {
 	public static Vector3 NEW_POSITION_OF_MIDDLE = Vector3.zero;
 
 	public static Animator ANIM;
-	public static Animator KINGKING_ANIM;
+	public static Animator KINGKONG_ANIM;
 	public static bool GAME_PAUSED = false;
 	Animator _anim;
 	public static bool MAGNET_ACTIVE = false;
@@ -114,7 +114,7 @@ public class RunningScript : MonoBehaviour {
 	float _fCounterForRefreshFromStumble;
 	float _fDivideMultiplierForSpeed = 5f;
 
-	Vector3 _v3StarterKinKongDistance;
+	Vector3 _v3StarterKingKongDistance;
 	Vector3 _v3CloseKingKongDistance;
 
 	bool _bCanSwipe = true;
@@ -127,7 +127,7 @@ public class RunningScript : MonoBehaviour {
 
 	bool _bKilledByKingkong = false;
 
-	float f;
+	float _fLaneOffset;
 
 	/// <summary>
 	/// Captures the start pose and the chaser offsets that resets and revives return to. The close
@@ -136,13 +136,13 @@ public class RunningScript : MonoBehaviour {
 	void Awake () {
 		_anim = GetComponent<Animator> ();
 		RunningScript.ANIM = _anim;
-		RunningScript.KINGKING_ANIM = kingKongAnimator;
+		RunningScript.KINGKONG_ANIM = kingKongAnimator;
 		RunningScript.DISTANCE_TO_TRANSFORM_FOR_ROTATION = 0.7f;
 		_fDistanceWithMagnetStarter = RunningScript.DISTANCE_MAGNET;
 		_fDistanceBoostStarter = RunningScript.DISTANCE_INVULNERABILITY;
 		kingKongDistancePos.position = kingKong.transform.position;
-		_v3StarterKinKongDistance = kingKongDistancePos.localPosition;
-		_v3CloseKingKongDistance = new Vector3 (_v3StarterKinKongDistance.x, _v3StarterKinKongDistance.y, -0.06f);
+		_v3StarterKingKongDistance = kingKongDistancePos.localPosition;
+		_v3CloseKingKongDistance = new Vector3 (_v3StarterKingKongDistance.x, _v3StarterKingKongDistance.y, -0.06f);
 		_v3StarterPlayerPosition = transform.position;
 		_qStarterPlayerRotation = transform.rotation;
 		currentPositionOfMiddle = transform.position;
@@ -367,7 +367,7 @@ public class RunningScript : MonoBehaviour {
 		// The chaser is moved to the anchor before the anchor's offset is reset, so this first
 		// move uses the anchor's old spot.
 		kingKong.transform.position = kingKongDistancePos.position;
-		kingKongDistancePos.localPosition = _v3StarterKinKongDistance;
+		kingKongDistancePos.localPosition = _v3StarterKingKongDistance;
 		transform.position = _v3StarterPlayerPosition;
 		transform.rotation = _qStarterPlayerRotation;
 		RunningScript.SPEED_MULTIPLIER = 1f;
@@ -743,17 +743,17 @@ public class RunningScript : MonoBehaviour {
 	}
 
 	public void PlayerDieAfterNotSlide () {
-		float newDirForceFv = 20f;
-		float newDirForceNFf = -10f;
+		float forceForward = 20f;
+		float forceBackward = -10f;
 		for (int i = 1; i < bones.Length; i++) {
 			bones[i].isKinematic = false;
 			bones[i].constraints = RigidbodyConstraints.None;
 			// Bones 2 through 6 are pushed forward and the rest are pushed backward, which folds
 			// the body around the obstacle.
 			if (i >= 2 && i <= 6) {
-				bones[i].AddForce (transform.forward * newDirForceFv, ForceMode.Impulse);
+				bones[i].AddForce (transform.forward * forceForward, ForceMode.Impulse);
 			} else {
-				bones[i].AddForce (transform.forward * newDirForceNFf, ForceMode.Impulse);
+				bones[i].AddForce (transform.forward * forceBackward, ForceMode.Impulse);
 			}
 		}
 		foreach(Collider col in collidersInChildren) {
@@ -1108,7 +1108,7 @@ public class RunningScript : MonoBehaviour {
 				currentRotation = 90;
 				RunningScript.MOVE_LEFT = false;
 				if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Forward) {
-					RunningScript.PLAYER_DIRECTION = PlayerDirection.Left;;
+					RunningScript.PLAYER_DIRECTION = PlayerDirection.Left;
 				} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Right) {
 					RunningScript.PLAYER_DIRECTION = PlayerDirection.Forward;
 				} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Backward) {
@@ -1291,39 +1291,39 @@ public class RunningScript : MonoBehaviour {
 		switch (RunningScript.POSITION_ON_LINE) {
 		case 1:
 			if (RunningScript.INVULNERABILITY_ACTIVE && transform.position.y > -4.6f) {
-				f = -0.3f;
+				_fLaneOffset = -0.3f;
 			} else {
-				f = -0.6f;
+				_fLaneOffset = -0.6f;
 			}
 			break;
 		case 2:
-			f = -0.3f;
+			_fLaneOffset = -0.3f;
 			break;
 		case 3:
-			f = 0f;
+			_fLaneOffset = 0f;
 			break;
 		case 4:
-			f = 0.3f;
+			_fLaneOffset = 0.3f;
 			break;
 		default:
 			if (RunningScript.INVULNERABILITY_ACTIVE && transform.position.y > -4.6f) {
-				f = 0.3f;
+				_fLaneOffset = 0.3f;
 			} else {
-				f = 0.6f;
+				_fLaneOffset = 0.6f;
 			}
 			break;
 		}
 
-		// The runner eases toward the lane centre plus offset f, at 3.5×deltaTime per frame. Only
+		// The runner eases toward the lane centre plus _fLaneOffset, at 3.5×deltaTime per frame. Only
 		// the sideways axis is changed, and the forward axis is left to FixedUpdate.
 		if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Left) {
-			transform.position = Vector3.Lerp (transform.position, new Vector3 (transform.position.x, transform.position.y, currentPositionOfMiddle.z + f), Time.deltaTime * 3.5f);
+			transform.position = Vector3.Lerp (transform.position, new Vector3 (transform.position.x, transform.position.y, currentPositionOfMiddle.z + _fLaneOffset), Time.deltaTime * 3.5f);
 		} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Right) {
-			transform.position = Vector3.Lerp (transform.position, new Vector3 (transform.position.x, transform.position.y, currentPositionOfMiddle.z - f), Time.deltaTime * 3.5f);
+			transform.position = Vector3.Lerp (transform.position, new Vector3 (transform.position.x, transform.position.y, currentPositionOfMiddle.z - _fLaneOffset), Time.deltaTime * 3.5f);
 		} else if (RunningScript.PLAYER_DIRECTION == PlayerDirection.Forward) {
-			transform.position = Vector3.Lerp (transform.position, new Vector3 (currentPositionOfMiddle.x + f, transform.position.y, transform.position.z), Time.deltaTime * 3.5f);
+			transform.position = Vector3.Lerp (transform.position, new Vector3 (currentPositionOfMiddle.x + _fLaneOffset, transform.position.y, transform.position.z), Time.deltaTime * 3.5f);
 		} else {
-			transform.position = Vector3.Lerp (transform.position, new Vector3 (currentPositionOfMiddle.x - f, transform.position.y, transform.position.z), Time.deltaTime * 3.5f);
+			transform.position = Vector3.Lerp (transform.position, new Vector3 (currentPositionOfMiddle.x - _fLaneOffset, transform.position.y, transform.position.z), Time.deltaTime * 3.5f);
 		}
 	}
 
@@ -1410,7 +1410,7 @@ public class RunningScript : MonoBehaviour {
 			// the recovery timer has run out. The chaser is hidden as soon as recovery ends.
 			if (_bKingKongRunConstant) {
 				if (_fCounterForRefreshFromStumble > timeForRefreshFromStumble) {
-					kingKongDistancePos.localPosition = Vector3.Lerp (kingKongDistancePos.localPosition, _v3StarterKinKongDistance, Time.deltaTime * 0.3f);
+					kingKongDistancePos.localPosition = Vector3.Lerp (kingKongDistancePos.localPosition, _v3StarterKingKongDistance, Time.deltaTime * 0.3f);
 				}
 				kingKong.transform.rotation = kingKongDistancePos.rotation;
 				kingKong.transform.position = kingKongDistancePos.position;
@@ -1595,7 +1595,7 @@ public class RunningScript : MonoBehaviour {
 					}
 				} else {
 					_bKingKongRun = true;
-					kingKongDistancePos.localPosition = _v3StarterKinKongDistance;
+					kingKongDistancePos.localPosition = _v3StarterKingKongDistance;
 					kingKong.gameObject.SetActive (true);
 					kingKong.transform.position = kingKongDistancePos.position;
 					kingKong.transform.rotation = kingKongDistancePos.rotation;

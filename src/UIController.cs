@@ -664,7 +664,7 @@ public class UIController : MonoBehaviour
         if (runningScript.IsPlayerDead()) { return; }
         if (!RunningScript.KINGKONG_JUMP_FOR_KILL)
         {
-            RunningScript.KINGKING_ANIM.SetTrigger("Reset");
+            RunningScript.KINGKONG_ANIM.SetTrigger("Reset");
         }
 
         _bCanPause = false;
@@ -786,7 +786,7 @@ public class UIController : MonoBehaviour
 
             if (!RunningScript.KINGKONG_JUMP_FOR_KILL)
             {
-                RunningScript.KINGKING_ANIM.SetTrigger("Run");
+                RunningScript.KINGKONG_ANIM.SetTrigger("Run");
             }
         }
     }
