@@ -824,11 +824,11 @@ public class SpawnerScript : MonoBehaviour
 
             // The first leg runs along local z from -2.5 to the corner, one coin per unit. For
             // example, a corner at z 6.5 in the middle lane gives (int)9 + 1 = 10 coins.
-            int numberOfInstantiatedCoins1 = (int)((coinFinishPosition.z - coinStartPosition.z)*1) + 1;
+            int numberOfInstantiatedCoins1 = (int)(coinFinishPosition.z - coinStartPosition.z) + 1;
             // The second leg runs sideways toward x 2.8 on the turn side; multiplying by isRight
             // keeps the count positive for left turns. For example, the middle lane gives (int)2.8
             // + 1 = 3 coins.
-            int numberOfInstantiatedCoins2 = (int)((coinCornerPosition.x - coinFinishPosition.x)*1*isRight) + 1;
+            int numberOfInstantiatedCoins2 = (int)((coinCornerPosition.x - coinFinishPosition.x)*isRight) + 1;
 
 
             float currentInstantiatedCoins1 = coinStartPosition.z;
@@ -839,7 +839,7 @@ public class SpawnerScript : MonoBehaviour
             float xCoordinateForCoin2 = coinFinishPosition.x;
             float yCoordinateForCoin2 = coinFinishPosition.y;
             
-            float xxxCoordinateForCoin2 = xCoordinateForCoin2;
+            float currentXCoordinateForCoin2 = xCoordinateForCoin2;
 
             for (int i= 0; i < coinsPool.Length; i++){
                 if (!coinsPool[i].activeSelf){
@@ -859,11 +859,11 @@ public class SpawnerScript : MonoBehaviour
                         // Each second-leg coin steps one unit toward the turn side before it is
                         // placed, so the first one sits one unit past the corner rather than on
                         // top of it.
-                        xxxCoordinateForCoin2 += isRight;
+                        currentXCoordinateForCoin2 += isRight;
                         coinsPool[i].SetActive(true);
                         coinsPool[i].transform.SetParent(platform.transform);
                         numberOfInstantiatedCoins2--;
-                        coinsPool[i].transform.localPosition = new Vector3(xxxCoordinateForCoin2, yCoordinateForCoin2, currentInstantiatedCoins2);
+                        coinsPool[i].transform.localPosition = new Vector3(currentXCoordinateForCoin2, yCoordinateForCoin2, currentInstantiatedCoins2);
                     }
                     coinRotation.eulerAngles = new Vector3(0f, rotationValue, 90f);
                     coinsPool[i].transform.localRotation = coinRotation;
@@ -956,7 +956,7 @@ public class SpawnerScript : MonoBehaviour
 
             // From z -3 to 3 this is 6 coins and no +1, which matches the six arc slots handled
             // below.
-            int numberOfInstantiatedCoins = (int)((coinFinishPosition.z - coinStartPosition.z)*1);
+            int numberOfInstantiatedCoins = (int)(coinFinishPosition.z - coinStartPosition.z);
             float currentInstantiatedCoins1 = coinStartPosition.z;
             float xCoordinateForCoin1 = coinStartPosition.x;
             float yCoordinateForCoin1 = coinStartPosition.y;
@@ -1010,10 +1010,10 @@ public class SpawnerScript : MonoBehaviour
             // toward negative x.
             coinTwistPosition = new Vector3(3, heightForCoins, angle);
 
-            int numberOfInstantiatedCoins1 = (int)((coinFinishPosition.z - coinStartPosition.z)*1) + 1;
+            int numberOfInstantiatedCoins1 = (int)(coinFinishPosition.z - coinStartPosition.z) + 1;
             // The branch count has no +1. For example, x 0 to 3 gives 3 coins to the right, then 3
             // more to the left through xCoordinateForCoin3.
-            int numberOfInstantiatedCoins2 = (int)((coinTwistPosition.x - coinFinishPosition.x)*1);
+            int numberOfInstantiatedCoins2 = (int)(coinTwistPosition.x - coinFinishPosition.x);
             // This separate counter drives the loop exit, so the loop stops only after the
             // left-going coins are placed as well.
             int numberOfInstantiatedCoinsForBreak = numberOfInstantiatedCoins2;
@@ -1094,7 +1094,7 @@ public class SpawnerScript : MonoBehaviour
         #endregion
             // This holds the candidate part codes: 0..n index into the specials array for the set,
             // and 6 means plain road.
-            List<int> cas = new List<int>();
+            List<int> candidateParts = new List<int>();
         // Once the set's random length of parts is passed, the set change takes two calls.
         // The first returns a plain road of the current set, and the next returns the starter of
         // the new set.
@@ -1235,79 +1235,79 @@ public class SpawnerScript : MonoBehaviour
                         _bNextIsSimple = true;
                         for (int i = 0; i < mapPartsSpecials.Length; i++){
                             if (!_liLastParts.Contains(i)){
-                                cas.Add(i);
+                                candidateParts.Add(i);
                             }
                         }
-                        if (cas.Count == 0){
-                            cas.Add(6);
+                        if (candidateParts.Count == 0){
+                            candidateParts.Add(6);
                         }
                     }
                     else if(UnityEngine.Random.value > 0.8f){
                         _bNextIsSimple = false;
-                        cas.Add(6);
+                        candidateParts.Add(6);
                     }
                     else{
                         for (int i = 0; i < mapPartsSpecials.Length; i++){
                             if (!_liLastParts.Contains(i)){
-                                cas.Add(i);
+                                candidateParts.Add(i);
                             }
                         }
-                        if (cas.Count == 0){
-                            cas.Add(6);
+                        if (candidateParts.Count == 0){
+                            candidateParts.Add(6);
                         }
                     }
                 }
                 else if(_liLastParts[_liLastParts.Count-1] == 4 || _liLastParts[_liLastParts.Count-1] == 5){
-                    cas.Add(6);
+                    candidateParts.Add(6);
                     for (int i = 0; i < mapPartsSpecials.Length; i++){
                         if (!_liLastParts.Contains(i)){
-                            cas.Add(i);
+                            candidateParts.Add(i);
                         }
                     }
-                    if (cas.Count == 0){
-                        cas.Add(6);
+                    if (candidateParts.Count == 0){
+                        candidateParts.Add(6);
                     }
                 }
                 else{
-                    cas.Add(6);
+                    candidateParts.Add(6);
                 }
                 if (UIController.Instance.tutorialOn){
                     print(UIController.Instance.tutorialStage);
                     // During the tutorial the track is scripted. Stage 0 gives plain road, stage 1
                     // gives special 0 once it is free, and every other stage gives plain road.
                     if (UIController.Instance.tutorialStage == 0){
-                        cas.Clear();
-                        cas.Add(6);
+                        candidateParts.Clear();
+                        candidateParts.Add(6);
                         UIController.Instance.NextTutorialStage();
                     }
                     else if (UIController.Instance.tutorialStage == 1){
                         if (!mapPartsSpecials[0].activeSelf){
                             
-                            cas.Clear();
-                            cas.Add(0);
+                            candidateParts.Clear();
+                            candidateParts.Add(0);
                             UIController.Instance.NextTutorialStage();
                         }
                     }
                     else if (UIController.Instance.tutorialStage == 7){
                         
-                        cas.Clear();
-                        cas.Add(6);
+                        candidateParts.Clear();
+                        candidateParts.Add(6);
                         UIController.Instance.NextTutorialStage();
                         // Stage 7 advances the tutorial by two stages in one call.
                         UIController.Instance.tutorialStage++;
                     }
                     else{
-                        cas.Clear();
-                        cas.Add(6);
+                        candidateParts.Clear();
+                        candidateParts.Add(6);
                     }
                 }
                  while (true)
                 {
 
-                    int whichRoadDeside = UnityEngine.Random.Range(0, cas.Count);
+                    int whichRoadDeside = UnityEngine.Random.Range(0, candidateParts.Count);
 
 
-                    if (cas[whichRoadDeside] == 6){
+                    if (candidateParts[whichRoadDeside] == 6){
                         for (int i = 0; i < mapPartsSimple.Length; i++){
                         if (!mapPartsSimple[i].activeSelf){
                             return_value = mapPartsSimple[i];
@@ -1327,9 +1327,9 @@ public class SpawnerScript : MonoBehaviour
                     // accepted, so anything else is redrawn.
                     if (_liLastParts.Count > 1){
                         if (_liLastParts[_liLastParts.Count-1] == 2 || _liLastParts[_liLastParts.Count-2] == 2){
-                            if (cas[whichRoadDeside] == 6 || cas[whichRoadDeside] == 4 || cas[whichRoadDeside] == 5){
-                                return_value = mapPartsSpecials[cas[whichRoadDeside]];
-                                _liLastParts.Add(cas[whichRoadDeside]);
+                            if (candidateParts[whichRoadDeside] == 6 || candidateParts[whichRoadDeside] == 4 || candidateParts[whichRoadDeside] == 5){
+                                return_value = mapPartsSpecials[candidateParts[whichRoadDeside]];
+                                _liLastParts.Add(candidateParts[whichRoadDeside]);
                                 break;
                             }
                             else
@@ -1340,9 +1340,9 @@ public class SpawnerScript : MonoBehaviour
                     // A T branch may not follow another T branch.
                     if (_liLastParts[_liLastParts.Count-1] == 4 || _liLastParts[_liLastParts.Count-1] == 5){
                         
-                        if (cas[whichRoadDeside] != 4 && cas[whichRoadDeside] != 5){
-                            return_value = mapPartsSpecials[cas[whichRoadDeside]];
-                            _liLastParts.Add(cas[whichRoadDeside]);
+                        if (candidateParts[whichRoadDeside] != 4 && candidateParts[whichRoadDeside] != 5){
+                            return_value = mapPartsSpecials[candidateParts[whichRoadDeside]];
+                            _liLastParts.Add(candidateParts[whichRoadDeside]);
                             break;
                         }
                         else{
@@ -1352,9 +1352,9 @@ public class SpawnerScript : MonoBehaviour
 
                     // No special may repeat the part directly before it; a rejected draw falls
                     // through and the loop draws again.
-                    if (cas[whichRoadDeside] != _liLastParts[_liLastParts.Count-1]){
-                        return_value = mapPartsSpecials[cas[whichRoadDeside]];
-                        _liLastParts.Add(cas[whichRoadDeside]);
+                    if (candidateParts[whichRoadDeside] != _liLastParts[_liLastParts.Count-1]){
+                        return_value = mapPartsSpecials[candidateParts[whichRoadDeside]];
+                        _liLastParts.Add(candidateParts[whichRoadDeside]);
                         break;
                     }
                 }
@@ -1370,38 +1370,38 @@ public class SpawnerScript : MonoBehaviour
                         _bNextIsSimple = true;
                         for (int i = 0; i < mapPartsRockSpecials.Length; i++){
                             if (!_liLastParts.Contains(i)){
-                                cas.Add(i);
+                                candidateParts.Add(i);
                             }
                         }
-                        if (cas.Count == 0){
-                            cas.Add(6);
+                        if (candidateParts.Count == 0){
+                            candidateParts.Add(6);
                         }
                     }
                     else if(UnityEngine.Random.value > 0.9f){
                         _bNextIsSimple = false;
-                        cas.Add(6);
+                        candidateParts.Add(6);
                     }
                     else{
                         for (int i = 0; i < mapPartsRockSpecials.Length; i++){
                             if (!_liLastParts.Contains(i)){
-                                cas.Add(i);
+                                candidateParts.Add(i);
                             }
                         }
-                        if (cas.Count == 0){
-                            cas.Add(6);
+                        if (candidateParts.Count == 0){
+                            candidateParts.Add(6);
                         }
                     }
                 }
                 else{
-                    cas.Add(6);
+                    candidateParts.Add(6);
                 }
                 while (true){
-                    int whichRoadDeside = UnityEngine.Random.Range(0, cas.Count);
+                    int whichRoadDeside = UnityEngine.Random.Range(0, candidateParts.Count);
                     if (whichRoadDeside < 0){
                         whichRoadDeside = 0;
                     }
 
-                    if (cas[whichRoadDeside] == 6){
+                    if (candidateParts[whichRoadDeside] == 6){
                         for (int i = 0; i < mapPartsRock.Length; i++){
                         if (!mapPartsRock[i].activeSelf){
                             return_value = mapPartsRock[i];
@@ -1419,9 +1419,9 @@ public class SpawnerScript : MonoBehaviour
 
                     if (_liLastParts.Count > 1){
                         if (_liLastParts[_liLastParts.Count-1] == 2 || _liLastParts[_liLastParts.Count-2] == 2){
-                            if (cas[whichRoadDeside] == 6 || cas[whichRoadDeside] == 4 || cas[whichRoadDeside] == 5){
-                                return_value = mapPartsRockSpecials[cas[whichRoadDeside]];
-                                _liLastParts.Add(cas[whichRoadDeside]);
+                            if (candidateParts[whichRoadDeside] == 6 || candidateParts[whichRoadDeside] == 4 || candidateParts[whichRoadDeside] == 5){
+                                return_value = mapPartsRockSpecials[candidateParts[whichRoadDeside]];
+                                _liLastParts.Add(candidateParts[whichRoadDeside]);
                                 break;
                             }
                             else
@@ -1431,9 +1431,9 @@ public class SpawnerScript : MonoBehaviour
 
                     if (_liLastParts[_liLastParts.Count-1] == 4 || _liLastParts[_liLastParts.Count-1] == 5){
                         
-                        if (cas[whichRoadDeside] != 4 && cas[whichRoadDeside] != 5){
-                            return_value = mapPartsRockSpecials[cas[whichRoadDeside]];
-                            _liLastParts.Add(cas[whichRoadDeside]);
+                        if (candidateParts[whichRoadDeside] != 4 && candidateParts[whichRoadDeside] != 5){
+                            return_value = mapPartsRockSpecials[candidateParts[whichRoadDeside]];
+                            _liLastParts.Add(candidateParts[whichRoadDeside]);
                             break;
                         }
                         else{
@@ -1441,9 +1441,9 @@ public class SpawnerScript : MonoBehaviour
                         }
                     }
 
-                    if (cas[whichRoadDeside] != _liLastParts[_liLastParts.Count-1]){
-                        return_value = mapPartsRockSpecials[cas[whichRoadDeside]];
-                        _liLastParts.Add(cas[whichRoadDeside]);
+                    if (candidateParts[whichRoadDeside] != _liLastParts[_liLastParts.Count-1]){
+                        return_value = mapPartsRockSpecials[candidateParts[whichRoadDeside]];
+                        _liLastParts.Add(candidateParts[whichRoadDeside]);
                         break;
                     }
                 }
@@ -1458,38 +1458,38 @@ public class SpawnerScript : MonoBehaviour
                         _bNextIsSimple = true;
                         for (int i = 0; i < mapPartsWoodenSpecials.Length; i++){
                             if (!_liLastParts.Contains(i)){
-                                cas.Add(i);
+                                candidateParts.Add(i);
                             }
                         }
-                        if (cas.Count == 0){
-                            cas.Add(6);
+                        if (candidateParts.Count == 0){
+                            candidateParts.Add(6);
                         }
                     }
                     else if(UnityEngine.Random.value > 0.9f){
                         _bNextIsSimple = false;
-                        cas.Add(6);
+                        candidateParts.Add(6);
                     }
                     else{
                         for (int i = 0; i < mapPartsWoodenSpecials.Length; i++){
                             if (!_liLastParts.Contains(i)){
-                                cas.Add(i);
+                                candidateParts.Add(i);
                             }
                         }
-                        if (cas.Count == 0){
-                            cas.Add(6);
+                        if (candidateParts.Count == 0){
+                            candidateParts.Add(6);
                         }
                     }
                 }
                 else{
-                    cas.Add(6);
+                    candidateParts.Add(6);
                 }
                 while (true){
-                    int whichRoadDeside = UnityEngine.Random.Range(0, cas.Count);
+                    int whichRoadDeside = UnityEngine.Random.Range(0, candidateParts.Count);
                     if (whichRoadDeside < 0){
                         whichRoadDeside = 0;
                     }
 
-                    if (cas[whichRoadDeside] == 6){
+                    if (candidateParts[whichRoadDeside] == 6){
                         for (int i = 0; i < mapPartsWodden.Length; i++){
                         if (!mapPartsWodden[i].activeSelf){
                             return_value = mapPartsWodden[i];
@@ -1507,9 +1507,9 @@ public class SpawnerScript : MonoBehaviour
 
                     if (_liLastParts.Count > 1){
                         if (_liLastParts[_liLastParts.Count-1] == 2 || _liLastParts[_liLastParts.Count-2] == 2){
-                            if (cas[whichRoadDeside] == 6 || cas[whichRoadDeside] == 4 || cas[whichRoadDeside] == 5){
-                                return_value = mapPartsWoodenSpecials[cas[whichRoadDeside]];
-                                _liLastParts.Add(cas[whichRoadDeside]);
+                            if (candidateParts[whichRoadDeside] == 6 || candidateParts[whichRoadDeside] == 4 || candidateParts[whichRoadDeside] == 5){
+                                return_value = mapPartsWoodenSpecials[candidateParts[whichRoadDeside]];
+                                _liLastParts.Add(candidateParts[whichRoadDeside]);
                                 break;
                             }
                             else
@@ -1519,9 +1519,9 @@ public class SpawnerScript : MonoBehaviour
 
                     if (_liLastParts[_liLastParts.Count-1] == 4 || _liLastParts[_liLastParts.Count-1] == 5){
                         
-                        if (cas[whichRoadDeside] != 4 && cas[whichRoadDeside] != 5){
-                            return_value = mapPartsWoodenSpecials[cas[whichRoadDeside]];
-                            _liLastParts.Add(cas[whichRoadDeside]);
+                        if (candidateParts[whichRoadDeside] != 4 && candidateParts[whichRoadDeside] != 5){
+                            return_value = mapPartsWoodenSpecials[candidateParts[whichRoadDeside]];
+                            _liLastParts.Add(candidateParts[whichRoadDeside]);
                             break;
                         }
                         else{
@@ -1529,9 +1529,9 @@ public class SpawnerScript : MonoBehaviour
                         }
                     }
 
-                    if (cas[whichRoadDeside] != _liLastParts[_liLastParts.Count-1]){
-                        return_value = mapPartsWoodenSpecials[cas[whichRoadDeside]];
-                        _liLastParts.Add(cas[whichRoadDeside]);
+                    if (candidateParts[whichRoadDeside] != _liLastParts[_liLastParts.Count-1]){
+                        return_value = mapPartsWoodenSpecials[candidateParts[whichRoadDeside]];
+                        _liLastParts.Add(candidateParts[whichRoadDeside]);
                         break;
                     }
                 }
