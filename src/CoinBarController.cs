@@ -79,7 +79,7 @@ public class CoinBarController : MonoBehaviour {
 		poolOfCoins = new GameObject[100];
 		for(var i = 0; i < 100; i++)
 		{
-			poolOfCoins[i] = (GameObject)GameObject.Instantiate(coinToMovePrefab);
+			poolOfCoins[i] = Instantiate(coinToMovePrefab);
 		}
 	}
 	
